@@ -219,3 +219,35 @@ public static partial class CardDB {
     }
   }
 }
+
+public static partial class CardDB {
+  [Serializable]
+  internal class JObjectToCard : FSharpFunc<JObject, CardDB.Card> {
+    internal JObjectToCard() {
+    }
+    public override CardDB.Card Invoke(JObject x) {
+      return new CardDB.Card(x["id"].Value, x["name"].Value, x["cost"].AsInt);
+    }
+  }
+}
+
+namespace App
+{
+  /// <summary>
+  /// The card data that the game ships (Resources "Data/cards"), read once on first use.
+  /// </summary>
+  internal static class CardDataCache
+  {
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly string JsonText = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Data/cards").text;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly FSharpList<CardDB.Card> Cards = CardDB.parse();
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly FSharpMap<string, CardDB.Card> CardsById = MapModule.OfList(ListModule.Map(new CardDB.CardToIdPair(), Cards));
+    /// <summary>
+    /// The ids whose card sound ships (Resources "Sounds/Card/&lt;id&gt;").
+    /// </summary>
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly FSharpList<string> FeaturedCardIds = ListModule.OfArray(new[] { "gc01", "gc02", "gc03", "gc04", "gc05", "gc06", "gc07", "gc08" });
+  }
+}

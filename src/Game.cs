@@ -44,6 +44,48 @@ public static partial class Game{
     return ((GameConstants.isSpeed && fsStarted4.logic.IsMaxZoom) ?  updateTimerPart(fsStarted4, Timer.Action.Stop) :  fsStarted4);
   }
 
+  /// <summary>
+  /// The model with the logic part updated by one action and the timer part kept.
+  /// </summary>
+  public static Game.Model updateLogicPart(Game.Model model, Logic.Action action) {
+    return new Game.Model(Logic.update(model.logicPart, action), model.timerPart);
+  }
+
+  /// <summary>
+  /// The model with the timer part updated by one action and the logic part kept.
+  /// </summary>
+  public static Game.Model updateTimerPart(Game.Model model, Timer.Action action) {
+    return new Game.Model(model.logicPart, Timer.update(model.timerPart, action));
+  }
+
+  public static void updateLogic(Logic.Action action) {
+    Game.apply(Game.Action.NewLogic(action));
+  }
+
+  public static void updateTimer(Timer.Action action) {
+    Game.apply(Game.Action.NewTimer(action));
+  }
+
+  /// <summary>
+  /// Applies an action to Game.state, then pushes the action to actions and the new state to
+  /// changes. The state is written before anything is pushed, so a subscriber that sends an action
+  /// of its own starts from the new state.
+  /// </summary>
+  internal static void apply(Game.Action action) {
+    Game.Model next = Game.updateModel(Game.state, action);
+    Game.state = next;
+    Game.actions.OnNext(action);
+    Game.changes.OnNext(next);
+  }
+
+  public static void addScore(Logic.Model model) {
+    Scores.addScore(model.gp);
+  }
+
+  public static void loadScore() {
+    UnityEngine.Application.LoadLevel(GameConstants.Scene.score);
+  }
+
   public static Game.Model defaultModel {
     get {
       return App.ReactiveStreams.InitialGameModel;
@@ -152,7 +194,7 @@ public static partial class Game{
     [DebuggerNonUserCode]
     [SpecialName]
     internal object __DebugDisplay() {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Action, string>>((Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<Action, string>, Unit, string, string>)new Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<Game.Action, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Action, string>>((Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<Action, string>, Microsoft.FSharp.Core.Unit, string, string>)new Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<Game.Action, string>, Microsoft.FSharp.Core.Unit, string, string, string>("%+0.8A")).Invoke(this);
     }
 
     public int CompareTo(Game.Action obj) {

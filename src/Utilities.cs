@@ -36,7 +36,7 @@ public static partial class Utilities {
 }
 
 public static partial class Utilities {
-  public static class RandomHelpers {
+  public static partial class RandomHelpers {
     public static Random SharedRandom =>
       App.SharedFunctions.RandomSource;
 
@@ -67,6 +67,13 @@ public static partial class Utilities {
       internal FSharpList<a> shuffleList;
       internal int index;
       internal int initState;
+
+      public UniqSeq(FSharpList<a> list) {
+        this.list = list;
+        this.shuffleList = shuffle(list);
+        this.index = 0;
+        this.initState = 1;
+      }
 
       public a
       Next () {
@@ -241,5 +248,63 @@ public static partial class Utilities {
   public static class String {
     public static bool isEmpty (string s) =>
       object.Equals(s, null) || object.Equals(s, "");
+  }
+}
+
+public static partial class Utilities {
+  public static FSharpList<int> range(int n) =>
+    ListModule.Initialize(n, FSharpFunc<int, int>.FromConverter(i => i));
+
+  [Serializable]
+  public class Adder : FSharpFunc<int, int> {
+    internal int n;
+
+    public Adder(int n) {
+      this.n = n;
+    }
+
+    public override int Invoke(int x) => x + this.n;
+  }
+
+  public static partial class List {
+    public static FSharpList<Tuple<a, int>>
+    zipWithIndex<a> (FSharpList<a> l) =>
+      ListModule.Zip(l, range(l.Length));
+
+    /// <summary>
+    /// Groups the items by key, the groups in the order their keys first occur.
+    /// </summary>
+    public static FSharpList<FSharpList<a>>
+    groupBy<a, k> (FSharpFunc<a, k> f, FSharpList<a> l) =>
+      ListModule.Map(
+        FSharpFunc<Tuple<k, FSharpList<a>>, FSharpList<a>>.FromConverter(g => g.Item2),
+        ListModule.GroupBy(f, l));
+
+    public static FSharpFunc<FSharpList<a>, bool>
+    contains<a> (a x) =>
+      FSharpFunc<FSharpList<a>, bool>.FromConverter(l => ListModule.Contains(x, l));
+
+    [Serializable]
+    public class BooleanAnd : OptimizedClosures.FSharpFunc<bool, bool, bool> {
+      public override bool Invoke(bool x, bool y) => x && y;
+    }
+
+    [Serializable]
+    public class AndFolder : FSharpFunc<FSharpList<bool>, bool> {
+      internal FSharpFunc<bool, FSharpFunc<bool, bool>> folder;
+      internal bool state;
+
+      public AndFolder(FSharpFunc<bool, FSharpFunc<bool, bool>> folder, bool state) {
+        this.folder = folder;
+        this.state = state;
+      }
+
+      public override bool Invoke(FSharpList<bool> l) => ListModule.Fold(this.folder, this.state, l);
+    }
+  }
+
+  public static partial class RandomHelpers {
+    public static a getRandom<a> (FSharpList<a> l) =>
+      l[SharedRandom.Next(l.Length)];
   }
 }

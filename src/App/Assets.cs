@@ -140,6 +140,30 @@ public static partial class Atlas
         Atlas.smallCardTexture = Resources.Load<Texture2D>("Sprites/Atlas/smallcards");
         Atlas.cardsTexture = ListModule.Map<int, Texture2D>(new Atlas.CardTextureLoader(), Utilities.range(Atlas.packCount));
     }
+    [CompilationMapping(SourceConstructFlags.Value)]
+    public static int packCount
+    {
+        get
+        {
+            return 2;
+        }
+    }
+    /// <summary>
+    /// The sprite of a frame, cut from the texture at the frame's rectangle.
+    /// </summary>
+    internal static Sprite cut(Texture2D texture, Atlas.Frame f)
+    {
+        return Sprite.Create(texture, new Rect(f.frame.X, f.frame.Y, f.frame.Width, f.frame.Height), new Vector2(0.5f, 0.5f));
+    }
+    public static Sprite getCardSprite(string id)
+    {
+        Atlas.Frame f = Atlas.cards[id];
+        return Atlas.cut(Atlas.cardsTexture[f.index], f);
+    }
+    public static Sprite getCardSmallSprite(string id)
+    {
+        return Atlas.cut(Atlas.smallCardTexture, Atlas.smallCards[id]);
+    }
     [Serializable]
     internal class CardTextureLoader : FSharpFunc<int, Texture2D>
     {

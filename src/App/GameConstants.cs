@@ -40,6 +40,40 @@ public static partial class GameConstants
   {
     return isSpeed ? answerCountSpeed : answerCount;
   }
+
+  // Game mode: speed is the game the start screen offers. A property, not a const, so that the
+  // casual branches are not unreachable code.
+  public static bool isSpeed
+  {
+    get { return true; }
+  }
+
+  // Consts, not static readonly fields: App.GameState's static fields read some of them when
+  // they start, whatever the order of initialisation.
+  public const int answerCount = 6;
+  public const int answerCountSpeed = 6;
+  // Length of a speed game, in ms.
+  public const int speedGameTime = 60000;
+  // Zoom runs from 1 (the card zoomed in most) to maxZoom (the whole card); CardBeh.setZoom's two
+  // scales meet at zoom50.
+  public const float maxZoom = 10f;
+  public const float zoom50 = 5f;
+  // The card box, in world units.
+  public const float cardW = 4.6f;
+  public const float cardH = 6.4f;
+  public const int rankCount = 5;
+  public const string version = "1.0";
+
+  // Scene indexes, in the order of the build settings.
+  public static class Scene
+  {
+    public const int start = 0;
+    public const int help = 1;
+    public const int art = 2;
+    public const int sound = 3;
+    public const int score = 4;
+    public const int leaderboard = 5;
+  }
 }
 
 namespace App

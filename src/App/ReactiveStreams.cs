@@ -11,11 +11,11 @@ namespace App
 
         internal static readonly Game.Model InitialGameModel;
         internal static readonly Subject<Game.Model> GameChangesSubject;
-        internal static readonly IObservable<Logic.Model> LogicModels;
-        internal static readonly IObservable<Timer.Model> TimerModels;
-        internal static readonly IObservable<Logic.Model> DistinctLogicModels;
+        internal static readonly UniRx.IObservable<Logic.Model> LogicModels;
+        internal static readonly UniRx.IObservable<Timer.Model> TimerModels;
+        internal static readonly UniRx.IObservable<Logic.Model> DistinctLogicModels;
         internal static readonly Subject<Game.Action> GameActionsSubject;
-        internal static readonly IObservable<Logic.Action> LogicActions;
+        internal static readonly UniRx.IObservable<Logic.Action> LogicActions;
         internal static  Game.Model CurrentGameModel;
         internal static  int Version;
 
@@ -27,20 +27,20 @@ namespace App
             // subscribe.
             Subject<Game.Model> i = new Subject<Game.Model>();
             GameChangesSubject = i;
-            IObservable<Logic.Model> l = UniRx.Observable.Select<Game.Model, Logic.Model>(Game.changes, new Game.LogicModelSelector().Invoke);
+            UniRx.IObservable<Logic.Model> l = UniRx.Observable.Select<Game.Model, Logic.Model>(Game.changes, new Game.LogicModelSelector().Invoke);
             LogicModels = l;
-            IObservable<Timer.Model> m = UniRx.Observable.Select<Game.Model, Timer.Model>(Game.changes, new Game.TimerModelSelector().Invoke);
+            UniRx.IObservable<Timer.Model> m = UniRx.Observable.Select<Game.Model, Timer.Model>(Game.changes, new Game.TimerModelSelector().Invoke);
             TimerModels = m;
             // Drops consecutive rule states whose selected event equals the previous one, then
             // keeps only those passing the predicate. The order matters, because the comparison
             // runs on every state, including those the filter removes.
-            IObservable<Logic.Model> n = UniRx.Observable.Where<Logic.Model>(UniRx.Observable.DistinctUntilChanged<Logic.Model, Logic.Event>(Game.logicChanges, new Game.LogicEventSelector().Invoke), new Game.RightOrErrorPredicate().Invoke);
+            UniRx.IObservable<Logic.Model> n = UniRx.Observable.Where<Logic.Model>(UniRx.Observable.DistinctUntilChanged<Logic.Model, Logic.Event>(Game.logicChanges, new Game.LogicEventSelector().Invoke), new Game.RightOrErrorPredicate().Invoke);
             DistinctLogicModels = n;
             Subject<Game.Action> o = new Subject<Game.Action>();
             GameActionsSubject = o;
             // Maps each game action to an optional rule action, keeps only those with a value and
             // unwraps them, so game actions with no rule part never reach LogicActions.
-            IObservable<Logic.Action> p = UniRx.Observable.Select<FSharpOption<Logic.Action>, Logic.Action>(UniRx.Observable.Where<FSharpOption<Logic.Action>>(UniRx.Observable.Select<Game.Action, FSharpOption<Logic.Action>>(Game.actions, new Game.LogicActionExtractor().Invoke), new Game.HasValuePredicate().Invoke), new Game.OptionValueGetter().Invoke);
+            UniRx.IObservable<Logic.Action> p = UniRx.Observable.Select<FSharpOption<Logic.Action>, Logic.Action>(UniRx.Observable.Where<FSharpOption<Logic.Action>>(UniRx.Observable.Select<Game.Action, FSharpOption<Logic.Action>>(Game.actions, new Game.LogicActionExtractor().Invoke), new Game.HasValuePredicate().Invoke), new Game.OptionValueGetter().Invoke);
             LogicActions = p;
             CurrentGameModel = Game.defaultModel;
         }

@@ -21,7 +21,7 @@ public static class Services
     get { return App.ServiceHolder.gameClient; }
   }
 
-  public static App42CallBack callback(FSharpFunc<Game, Unit> f)
+  public static App42CallBack callback(FSharpFunc<com.shephertz.app42.paas.sdk.csharp.game.Game, Unit> f)
   {
     return new GameCallback(f);
   }
@@ -40,6 +40,27 @@ public static class Services
         callback(new CompletionHandler(cb)));
     else
       cb.Invoke(null);
+  }
+
+  public static UserScore newScore(string rank, string name, int score)
+  {
+    return new UserScore(name, score, rank);
+  }
+
+  /// <summary>
+  /// The top list of the current mode's board.
+  /// </summary>
+  public static void getTop(FSharpFunc<com.shephertz.app42.paas.sdk.csharp.game.Game, Unit> handler)
+  {
+    scoreBoard.GetTopNRankings(GameConstants.getSoundName(), 10, callback(handler));
+  }
+
+  /// <summary>
+  /// The user's own entry on the current mode's board.
+  /// </summary>
+  public static void getRank(string userName, FSharpFunc<com.shephertz.app42.paas.sdk.csharp.game.Game, Unit> handler)
+  {
+    scoreBoard.GetUserRanking(GameConstants.getSoundName(), userName, callback(handler));
   }
 
   [System.Serializable()]
@@ -139,9 +160,9 @@ public static class Services
   [System.Serializable()]
   internal sealed class GameCallback : App42CallBack
   {
-    public FSharpFunc<Game, Unit> handler;
+    public FSharpFunc<com.shephertz.app42.paas.sdk.csharp.game.Game, Unit> handler;
 
-    internal GameCallback(FSharpFunc<Game, Unit> handler)
+    internal GameCallback(FSharpFunc<com.shephertz.app42.paas.sdk.csharp.game.Game, Unit> handler)
     {
       this.handler = handler;
     }
@@ -151,7 +172,7 @@ public static class Services
     /// </summary>
     void App42CallBack.OnSuccess(object response)
     {
-      handler.Invoke((Game)response);
+      handler.Invoke((com.shephertz.app42.paas.sdk.csharp.game.Game)response);
     }
 
     /// <summary>
@@ -165,7 +186,7 @@ public static class Services
   }
 
   [System.Serializable()]
-  internal class CompletionHandler : FSharpFunc<Game, Unit>
+  internal class CompletionHandler : FSharpFunc<com.shephertz.app42.paas.sdk.csharp.game.Game, Unit>
   {
     public FSharpFunc<Unit, Unit> completion;
 
@@ -177,7 +198,7 @@ public static class Services
     /// <summary>
     /// Ignores the Game and signals completion with null as the unit value.
     /// </summary>
-    public override Unit Invoke(Game game)
+    public override Unit Invoke(com.shephertz.app42.paas.sdk.csharp.game.Game game)
     {
       return completion.Invoke(null);
     }

@@ -37,6 +37,17 @@ public static class SoundManager{
         get { return SoundAssets.CardElapsedMs; }
         set { SoundAssets.CardElapsedMs = value; }
     }
+    public static void play(AudioClip clip){
+        audioSource.PlayOneShot(clip);
+    }
+    /// <summary>
+    /// Plays the card's sound on the card source; stopCard measures from here.
+    /// </summary>
+    public static void playCard(string id){
+        startTime = DateTime.Now;
+        cardAudioSource.clip = loadCard(id);
+        cardAudioSource.Play();
+    }
     /// <summary>
     /// The elapsed time counts from the last value written to startTime and is truncated to whole
     /// milliseconds. For example, 1234.9 ms is stored as 1234. Before any write, it counts from the

@@ -180,7 +180,7 @@ namespace App
 
             public override GameObject Invoke(Services.UserScore s)
             {
-                GameObject score = UnityUtl.ki(@this.ScoresControl, Prefab.Score);
+                GameObject score = UnityUtl.instantiateChild(@this.ScoresControl, Prefab.Score);
                 score.GetComponent<GlobalScoreBeh>().init(s);
                 return score;
                 }
@@ -271,6 +271,12 @@ namespace App
 
             public string userName;
 
+            internal FetchTop(LeaderboardBeh @this, string userName)
+            {
+                this.@this = @this;
+                this.userName = userName;
+            }
+
             public override Unit Invoke(Unit unitVar)
             {
                 var fun = new FetchRank(@this, userName);
@@ -292,7 +298,7 @@ namespace App
 
             public override GameObject Invoke(int x)
             {
-                GameObject topScoreRes = UnityUtl.ki(ScoresView.gameObject, Prefab.TopScore);
+                GameObject topScoreRes = UnityUtl.instantiateChild(ScoresView.gameObject, Prefab.TopScore);
                 topScoreRes.GetComponent<TopScoreBeh>().init(x);
                 return topScoreRes;
                 }
@@ -646,9 +652,9 @@ namespace App
                 Logic.Event _arg = _arg5;
                 // After the reset, the clicked image is left at sortingOrder 2 with its renderer
                 // turned off, ready for the next time it is shown.
-                UnityUtl.jy(x);
-                UnityUtl.kf(x).sortingOrder = 2;
-                UnityUtl.kf(x).enabled = false;
+                UnityUtl.getSpriteRenderer(x);
+                UnityUtl.getSpriteRenderer(x).sortingOrder = 2;
+                UnityUtl.getSpriteRenderer(x).enabled = false;
                 return null;
             }
         }
@@ -676,7 +682,7 @@ namespace App
                 // The image and the sound are both looked up by the model's gm event. An event
                 // missing from the sounds map throws KeyNotFoundException.
                 GameObject result = MainClickView.imgs[arg.gm];
-                UnityUtl.kf(result).enabled = true;
+                UnityUtl.getSpriteRenderer(result).enabled = true;
                 SoundManager.play(sounds[arg.gm]);
                 return result;
             }
@@ -693,7 +699,7 @@ namespace App
 
             public override Unit Invoke(GameObject x)
             {
-                UnityUtl.kf(x).enabled = false;
+                UnityUtl.getSpriteRenderer(x).enabled = false;
                 // The collider is turned back on before Next is sent, so the next round can take
                 // clicks again.
                 collider.enabled = true;
@@ -718,7 +724,7 @@ namespace App
             public override CardSmallBeh Invoke(int _arg1)
             {
                 int _arg = _arg1;
-                return UnityUtl.ki(AnswerListView.gameObject, Prefab.CardSmall).GetComponent<CardSmallBeh>();
+                return UnityUtl.instantiateChild(AnswerListView.gameObject, Prefab.CardSmall).GetComponent<CardSmallBeh>();
             }
         }
         [Serializable]
@@ -884,7 +890,7 @@ namespace App
                 // The value set here is the inverse of the cutoff, scaled by 0.5. A cutoff of 0.25
                 // gives 2 and a cutoff of 1 gives 0.5. A cutoff of 0 gives infinity in float
                 // division.
-                UnityUtl.jw(this.TestView.gameObject, 0.5f / pNewValue);
+                UnityUtl.setScale(this.TestView.gameObject, 0.5f / pNewValue);
                 // The shader property "_CutoffX" is the same one GetCutoff reads, so a tween
                 // between them reads and writes the same value.
                 this.material.SetFloat("_CutoffX", pNewValue);

@@ -13,10 +13,10 @@ namespace GuessCard
     public class AnswerListBeh : MonoBehaviour
     {
         //INSPECTOR FIELDS
-        [SerializeField] GameObject Zoom;
+        [SerializeField] internal GameObject Zoom;
 
         //PUBLIC FIELDS
-        FSharpList<CardSmallBeh> smallCards;
+        internal FSharpList<CardSmallBeh> smallCards;
 
         //UNITY EVENTS
         public void Awake()
@@ -35,22 +35,18 @@ namespace GuessCard
 
             // Only reacts when the card name list changes. Names are dealt in order; if there are
             // fewer names than cards, the remaining cards keep their old contents.
-            ReactUtl.subscribe(Game.logicChanges.DistinctUntilChanged(logic => logic.sc), this,
+            ReactUtl.bind(Game.logicChanges.DistinctUntilChanged(logic => logic.sc), this,
                 FSharpFunc<Logic.Model, Microsoft.FSharp.Core.Unit>.FromConverter(logic => {
                     var names = logic.sc;
                     foreach (var card in this.smallCards)
                     {
                         if (names.IsEmpty) break;
-                        card.init(names.Head);
+                        card.Init(names.Head);
                         names = names.Tail;
                     }
                     return null; }));
 
-            ReactUtl.subscribe(Game.logicActions, this,
-                FSharpFunc<Logic.Action, Microsoft.FSharp.Core.Unit>.FromConverter(action => {
-                    if (action.IsZoom) this.Zoom.SetActive(true);
-                    else if (action.IsStopZooming) this.Zoom.SetActive(false);
-                    return null; }));
+            ReactUtl.bind(Game.logicActions, this, new App.UiCallbacks.HandleAnswerAction(this));
         }
     }
 }

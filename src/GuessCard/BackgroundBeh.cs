@@ -12,7 +12,7 @@ namespace GuessCard
         {
             // Sorting order -2 keeps the background drawn behind sprites left at the default order
             // 0.
-            UnityUtl.SpRenOfIGFS(UnityUtl.ofImg(this.gameObject, Img.background)).sortingOrder = -2;
+            UnityUtl.getSpriteRenderer(UnityUtl.CreateSpriteObject(Img.background, this.gameObject)).sortingOrder = -2;
         }
     }
 }

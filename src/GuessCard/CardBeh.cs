@@ -61,21 +61,21 @@ namespace GuessCard
 
         public void Awake() {
             // The sprite changes only when the card name changes.
-            observableIgnoreDisable<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, string>(new App.UiCallbacks.GetCardNameForSprite().Invoke)),
+            bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, string>(new App.UiCallbacks.GetCardNameForSprite().Invoke)),
                     this, new App.UiCallbacks.ApplyCardModel(this));
 
-            observableIgnoreDisable<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, float>(new App.UiCallbacks.GetZoomValue().Invoke)),
+            bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, float>(new App.UiCallbacks.GetZoomValue().Invoke)),
                     this, new App.UiCallbacks.ApplyZoom(this));
 
             // Casual mode starts a new zoom each time the corner changes; speed mode reactivates
             // and zooms on every right or wrong answer.
             if (!GameConstants.isSpeed){
-                observableIgnoreDisable<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, float>(new App.UiCallbacks.GetCornerValue().Invoke)),
+                bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, float>(new App.UiCallbacks.GetCornerValue().Invoke)),
                     this, new App.UiCallbacks.StartCasualZoomingHandler(this));
             } else {
-                observableIgnoreDisable<Logic.Model>(Game.rightError, this, new App.UiCallbacks.ActivateAndZoom(this));
+                bind<Logic.Model>(Game.rightError, this, new App.UiCallbacks.ActivateAndZoom(this));
             }
-            observableIgnoreDisable<Logic.Action>(Game.logicActions.Where(new Func<Logic.Action, bool>(new App.UiCallbacks.IsStopZoomingEvent().Invoke)),
+            bind<Logic.Action>(Game.logicActions.Where(new Func<Logic.Action, bool>(new App.UiCallbacks.IsStopZoomingEvent().Invoke)),
                     this, new App.UiCallbacks.DeactivateAndKill(this));
         }
 

@@ -17,7 +17,7 @@ namespace GuessCard
         public void Awake() {
             // A click on this small card becomes an answer action holding this card's id for the
             // game logic.
-            observableIgnoreDisable<Logic.Action>(this.OnMouseDownAsObservable().Select(new Func<UniRx.Unit, Logic.Action>(new App.UiCallbacks.NewAnswerAction(this).Invoke)),
+            bind<Logic.Action>(this.OnMouseDownAsObservable().Select(new Func<UniRx.Unit, Logic.Action>(new App.UiCallbacks.NewAnswerAction(this).Invoke)),
                     this, new App.UiCallbacks.UpdateLogic());
         }
 
@@ -28,8 +28,8 @@ namespace GuessCard
             cardId = id;
             var card = CardDB.byId[id];
             Image.sprite = Atlas.getCardSmallSprite(id);
-            Name.text = card.name;
-            Cost.text = card.cost.ToString();
+            Name.text = card.Name;
+            Cost.text = card.Cost.ToString();
         }
     }
 }

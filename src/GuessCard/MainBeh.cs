@@ -14,7 +14,7 @@ namespace GuessCard
 	    {
 		// Fires once per change of evt into Complete, so the score is added and the score screen
 		// loaded only once per finished round.
-		ReactUtl.subscribe(Game.logicChanges.DistinctUntilChanged(l => l.evt)
+		ReactUtl.bind(Game.logicChanges.DistinctUntilChanged(l => l.evt)
 		    .Where(l => l.evt.IsComplete), this,
 		    FSharpFunc<Logic.Model, Microsoft.FSharp.Core.Unit>.FromConverter(l => {
 			Game.addScore(l);

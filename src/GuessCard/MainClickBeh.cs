@@ -10,7 +10,7 @@ namespace GuessCard
     public class MainClickBeh : MonoBehaviour
     {
         //PUBLIC FIELDS
-        FSharpMap<Logic.Event, GameObject> imgs;
+        internal FSharpMap<Logic.Event, GameObject> imgs;
 
         //UNITY EVENTS
         public void Awake()
@@ -26,14 +26,14 @@ namespace GuessCard
 
             // The action sent on click is chosen by mode: speed mode stops zooming, sound mode
             // moves on, and otherwise it zooms.
-            ReactUtl.subscribe(this.gameObject.OnMouseDownAsObservable(), this, c.clickAction(),
+            ReactUtl.bind(this.gameObject.OnMouseDownAsObservable(), this, c.clickAction(),
                 FSharpFunc<Logic.Action, Microsoft.FSharp.Core.Unit>.FromConverter(action => { Game.updateLogic(action); return null; }));
             
             //----------------------- 
 
             this.imgs = MapModule.OfList(ListModule.OfArray(new[] { 
-                new Tuple<Logic.Event, GameObject>(Logic.Event.Right, UnityUtl.ofImg(this.gameObject, Img.right)),
-                new Tuple<Logic.Event, GameObject>(Logic.Event.Error, UnityUtl.ofImg(this.gameObject, Img.error))
+                new Tuple<Logic.Event, GameObject>(Logic.Event.Right, UnityUtl.CreateSpriteObject(Img.right, this.gameObject)),
+                new Tuple<Logic.Event, GameObject>(Logic.Event.Error, UnityUtl.CreateSpriteObject(Img.error, this.gameObject))
             }));
 
             // Both feedback images start hidden and are shown only while an answer is being
@@ -43,7 +43,7 @@ namespace GuessCard
 
             // The collider stays off from the answer until the delay ends, so clicks cannot send
             // more actions while the feedback image is shown.
-            ReactUtl.subscribe(
+            ReactUtl.bind(
                 Game.rightError.Select(model => {
                     col.enabled = false;
                     // snds and imgs only hold Right and Error, so rightError must only emit models

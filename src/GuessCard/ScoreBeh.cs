@@ -12,7 +12,7 @@ namespace GuessCard
 
         public void Awake() {
             // The score text is only redrawn when the score value changes.
-            observableIgnoreDisable<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, int>(new App.UiCallbacks.GetScore().Invoke)),
+            bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, int>(new App.UiCallbacks.GetScore().Invoke)),
                     this, new App.UiCallbacks.ShowScoreText(this));
         }
     }

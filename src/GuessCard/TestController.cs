@@ -28,14 +28,14 @@ namespace GuessCard
 
                 SpriteRenderer sp = this.GetComponent<SpriteRenderer>();
 
-                sp.sprite = Resources.Load<Sprite>("Sprites/Card/" + Utilities.RandomHelpers.getRandom<CardDB.Card>(CardDB.all).sp);
+                sp.sprite = Resources.Load<Sprite>("Sprites/Card/" + Utilities.RandomHelpers.getRandom<CardDB.Card>(CardDB.all).Id);
 
                 Material mat = sp.material;
 
                 mat.SetFloat("_CutoffX", 0.05f);
 
                 // 0.5 / 0.05 = 10, the ratio between the cutoff's end value and its start value.
-                UnityUtl.ofIGFSF(this.gameObject, .5f / .05f);
+                UnityUtl.setScale(this.gameObject, .5f / .05f);
 
                 float t = 10f;
 

@@ -29,13 +29,13 @@ namespace GuessCard
             // Outside speed mode the bar restarts when the card changes and the timer stops on a
             // right or wrong answer.
             if (!GameConstants.isSpeed) {
-                observableIgnoreDisable<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, Tuple<float, string>>(new App.UiCallbacks.ToTextPair().Invoke)),
+                bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, Tuple<float, string>>(new App.UiCallbacks.ToTextPair().Invoke)),
                         this, new App.UiCallbacks.RestartTween(tweener));
-                observableIgnoreDisable<Logic.Model, Timer.Action>(Game.rightError,
+                bind<Logic.Model, Timer.Action>(Game.rightError,
                         this, Timer.Action.Stop, new App.UiCallbacks.UpdateTimer());
             }
             // Sends one timer tick per sampling window of frames rather than one every frame.
-            observableIgnoreDisable<UniRx.Unit, Timer.Action>(this.UpdateAsObservable().Sample(TimeSpan.FromMilliseconds(Sizes.timerStep)),
+            bind<UniRx.Unit, Timer.Action>(this.UpdateAsObservable().Sample(TimeSpan.FromMilliseconds(Sizes.timerStep)),
                     this, Timer.Action.Tick, new App.UiCallbacks.UpdateTimerAction()); 
         }
     }
