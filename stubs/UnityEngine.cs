@@ -170,7 +170,6 @@ namespace UnityEngine
             set { localPosition = parentT == null ? value : value - parentT.position; }
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string n)
@@ -189,17 +188,14 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public override string ToString() { return $"({x}, {y})"; }
     }
 
     public struct Vector3
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public override string ToString() { return $"({x}, {y}, {z})"; }
     }
 
     public struct Rect
@@ -316,10 +312,9 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object { return Engine.LoadAsset(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Engine.LoadAsset(path, typeof(Object)); }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { Android, LinuxPlayer }
 
     public static class Application
     {
@@ -331,7 +326,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time { get { return (float)(Engine.nowTicks / (double)TimeSpan.TicksPerSecond); } }
         public static float deltaTime { get; internal set; }
     }
 

@@ -49,7 +49,7 @@ public static class Player
                 var field = target == null ? null : target.GetComponent<InputField>();
                 if (field == null) { Engine.Out.WriteLine("nothing to type into: " + words[1]); break; }
                 var text = words.Length > 2 ? words[2] : "";
-                field.text = field.characterLimit > 0 && text.Length > field.characterLimit ? text.Substring(0, field.characterLimit) : text;
+                field.text = text;
                 break;
             case "wait":
                 Engine.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));

@@ -23,6 +23,7 @@ public class RoundTests
         Assert.EndsWith("scene " + scene + "\n" + cardSound + cardSound.Replace("sound ", "stop "), output.ToString());
         Assert.Matches("^Answers/card5/Name \"[A-Z][a-z]+ [A-Z][a-z]+\"$", Playing.Line("Answers/card5/Name"));
         Assert.Matches("^Answers/card5/Cost \"\\d\"$", Playing.Line("Answers/card5/Cost"));
+        Assert.Equal("Card/Mask/Face (off)", Playing.Line("Card/Mask/Face"));
 
         Playing.Run("click " + Playing.AnswerCard(true));
         var points = Game.state.logic.gp;
@@ -33,7 +34,7 @@ public class RoundTests
 
         var first = Game.state.logic.gn;
         Playing.Run("wait " + Sizes.answerTime);
-        Assert.Equal("Card", Playing.Line("Card").Split(' ')[0]);
+        Assert.Equal("Card/Mask/Face", Playing.Line("Card/Mask/Face"));
         Assert.NotEqual(first, Game.state.logic.gn);
         Assert.Equal("Play", Playing.Line("Play"));
 
