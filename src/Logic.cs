@@ -162,10 +162,10 @@ public static class Logic {
         int _tag = this._tag;
         switch (_tag) {
           case Tags.ZoomValue:
-            return -1640531527 + (((Action.ZoomValue)this).item.GetHashCode() + ((_tag << 6) + (_tag >> 2)));
+            return Logic.hashStep(_tag, ((Action.ZoomValue)this).item.GetHashCode());
           case Tags.Answer:
             string item = ((Action.Answer)this).item;
-            return -1640531527 + ((item == null ? 0 : item.GetHashCode()) + ((_tag << 6) + (_tag >> 2)));
+            return Logic.hashStep(_tag, item == null ? 0 : item.GetHashCode());
           default:
             return _tag;
         }

@@ -28,7 +28,6 @@ namespace DG.Tweening
         internal float from, to, duration;
         internal double elapsed;
         internal Ease ease = Ease.Linear;
-        internal object target;
         internal bool autoKill = true, killed, running, done;
 
         internal void Play()
@@ -95,7 +94,7 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
+        public static T SetTarget<T>(this T t, object target) where T : Tween { return t; }
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween { t.autoKill = autoKillOnCompletion; return t; }
     }
 

@@ -231,7 +231,7 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public int sortingOrder { get; set; }
         public bool enabled { get; set; } = true;
-        public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
+        public Material material { get { return mat ?? (mat = new Material()); } }
         internal Material materialIfSet { get { return mat; } }
     }
 

@@ -48,8 +48,7 @@ public static class Player
                 var target = GameObject.Find(words[1]);
                 var field = target == null ? null : target.GetComponent<InputField>();
                 if (field == null) { Engine.Out.WriteLine("nothing to type into: " + words[1]); break; }
-                var text = words.Length > 2 ? words[2] : "";
-                field.text = text;
+                field.text = words.Length > 2 ? words[2] : "";
                 break;
             case "wait":
                 Engine.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));

@@ -20,13 +20,13 @@ static class Playing
     {
         PlayerPrefs.DeleteAll();
         Scores.lastScore = 0;
-        GameConstants.isSound = false;
         App.LogicStore.ArtCards = null;
         App.LogicStore.SoundCards = null;
         Engine.Reset();
         var output = new StringWriter();
         Engine.Out = output;
         Player.Start();
+        GameConstants.isSound = false; // the start screen leaves it set
         return output;
     }
 

@@ -11,7 +11,6 @@ public class RulesTests
     public RulesTests()
     {
         Playing.Start();
-        GameConstants.isSound = false; // the start screen leaves it set; an art round
     }
 
     static Logic.Model Stop(float zoom)

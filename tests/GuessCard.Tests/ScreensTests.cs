@@ -14,7 +14,6 @@ public class ScreensTests
         Assert.Equal("Start/ArtRank Sprites/Rank/5", Playing.Line("Start/ArtRank"));
         Assert.Equal("Start/Version \"1.0\"", Playing.Line("Start/Version"));
 
-        GameConstants.isSound = false;
         Scores.addScore(GameConstants.speedLegendArt);
         Playing.Run("scene 0", "show", "click Android", "click SoundSpeed");
         Assert.Contains("Start/ArtRank Sprites/Rank/0", output.ToString());
@@ -38,7 +37,6 @@ public class ScreensTests
     public void ScoreScreenListsTheModesTopScoresAndCheersOnlyALastScoreThatMadeTheList()
     {
         var output = Playing.Start();
-        GameConstants.isSound = false;
         foreach (var score in new[] { 900, 800, 700, 600, 500, 100 }) Scores.addScore(score);
         Playing.Run("scene 4");
         Assert.Contains("sound Sounds/Loss", output.ToString());
@@ -64,7 +62,6 @@ public class ScreensTests
     public void LeaderboardSavesAGoodNamePostsTheLastScoreAndShowsTheTopListWithThePlayersEntry()
     {
         var output = Playing.Start();
-        GameConstants.isSound = false;
         for (var i = 0; i < 10; i++)
             Services.addScore("Leader" + i, 5000 + i, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>.FromConverter(u => u));
         Scores.lastScore = 120;
