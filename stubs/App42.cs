@@ -1,6 +1,7 @@
 // Stand-in for the App42 SDK (com.shephertz.app42.paas.sdk.csharp), the online leaderboard service, which is not rebuilt:
 // boards keep each user's best score, rank by value, highest first, and answer through the callback at once.
-// They live in memory, or in the JSON file that the environment variable APP42_BOARD names.
+// They live in memory, or in the JSON file that the environment variable APP42_BOARD names; a save that can't
+// write that file fails through OnException.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,7 +84,8 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
             if (!boards.TryGetValue(gameName, out board)) boards[gameName] = board = new Dictionary<string, double>();
             double best;
             if (!board.TryGetValue(userName, out best) || score > best) board[userName] = score;
-            Store(boards);
+            try { Store(boards); }
+            catch (Exception ex) { callBack.OnException(ex); return; }
             callBack.OnSuccess(new Game(new List<Game.Score> { new Game.Score { userName = userName, value = score } }));
         }
 

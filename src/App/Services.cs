@@ -176,12 +176,14 @@ public static class Services
     }
 
     /// <summary>
-    /// On failure only the message is logged; the handler is never invoked, so a completion passed
-    /// to addScore does not run.
+    /// On failure the message is logged; a completion passed to addScore still runs, other
+    /// handlers are not invoked.
     /// </summary>
     void App42CallBack.OnException(System.Exception ex)
     {
       UnityUtl.LogWithTimestamp(ex.Message);
+      if (handler is CompletionHandler)
+        handler.Invoke(null);
     }
   }
 

@@ -83,6 +83,20 @@ public class ScreensTests
     }
 
     [Fact]
+    public void PostingAScoreCompletesEvenWhenTheBoardFailsToSaveIt()
+    {
+        Playing.Start();
+        var completed = false;
+        System.Environment.SetEnvironmentVariable("APP42_BOARD", "/nonexistent/board.json");
+        try
+        {
+            Services.addScore("Robin", 120, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>.FromConverter(u => { completed = true; return u; }));
+        }
+        finally { System.Environment.SetEnvironmentVariable("APP42_BOARD", null); }
+        Assert.True(completed);
+    }
+
+    [Fact]
     public void TestSceneSwapsInARandomCardPictureAndTweensTheCutoff()
     {
         Playing.Start();
