@@ -79,7 +79,7 @@ public static partial class Game{
   }
 
   public static void addScore(Logic.Model model) {
-    Scores.addScore(model.gp);
+    Scores.addScore(model.score);
   }
 
   public static void loadScore() {
@@ -112,7 +112,7 @@ public static partial class Game{
 
   /// <summary>
   /// Despite the name, this exposes DistinctLogicModels. RightOrErrorPredicate below selects models
-  /// whose gm is Right or Error.
+  /// whose cardEvent is Right or Error.
   /// </summary>
   public static UniRx.IObservable<Logic.Model> rightError {
     get {
@@ -582,7 +582,7 @@ public static partial class Game{
     }
 
     internal Logic.Event Invoke(Logic.Model arg) {
-      return arg.gm;
+      return arg.cardEvent;
     }
   }
 
@@ -593,10 +593,10 @@ public static partial class Game{
     }
 
     /// <summary>
-    /// Passes only models whose gm event is Right or Error. Any other event is filtered out.
+    /// Passes only models whose cardEvent is Right or Error. Any other event is filtered out.
     /// </summary>
     internal bool Invoke(Logic.Model arg) {
-      return ((arg.gm.Equals(Logic.Event.Right, LanguagePrimitives.GenericEqualityComparer)) ?  true :  (arg.gm.Equals(Logic.Event.Error, LanguagePrimitives.GenericEqualityComparer)));
+      return ((arg.cardEvent.Equals(Logic.Event.Right, LanguagePrimitives.GenericEqualityComparer)) ?  true :  (arg.cardEvent.Equals(Logic.Event.Error, LanguagePrimitives.GenericEqualityComparer)));
     }
   }
 

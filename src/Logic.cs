@@ -231,45 +231,45 @@ public static class Logic {
   }
 
   /// <summary>
-  /// State of a round. UiCallbacks reads the fields (gm to gu); the behaviours read the
-  /// properties, which give some of the fields under a second name. Zoom values run from 1 (the
+  /// State of a round. UiCallbacks reads the fields; the behaviours read the properties, which
+  /// give some of the fields under a second name. Zoom values run from 1 (the
   /// smallest part of the card) to GameConstants.maxZoom (the whole card).
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.RecordType)]
   public sealed class Model : IEquatable<Logic.Model>, IStructuralEquatable, IComparable<Logic.Model>, IComparable, IStructuralComparable {
-    internal readonly Logic.Event gm;         // what happened to the card in play
-    internal readonly string gn;              // id of the card shown
-    internal readonly int go;                 // corner, an index into Logic.corners
-    internal readonly int gp;                 // points
-    internal readonly float gq;               // zoom level of a casual round
-    internal readonly float gr;               // zoom value now
-    internal readonly float gs;               // where the card stopped: where the next zoom starts
-    internal readonly float gt;               // where the next zoom ends
-    internal readonly FSharpList<string> gu;  // ids offered as answers
+    internal readonly Logic.Event cardEvent;       // what happened to the card in play
+    internal readonly string cardId;               // id of the card shown
+    internal readonly int corner;                  // an index into Logic.corners
+    internal readonly int score;                   // points
+    internal readonly float level;                 // zoom level of a casual round
+    internal readonly float zoom;                  // zoom value now
+    internal readonly float zoomStart;             // where the card stopped: where the next zoom starts
+    internal readonly float zoomEnd;               // where the next zoom ends
+    internal readonly FSharpList<string> answerIds; // ids offered as answers
 
-    public Model(Logic.Event gm, string gn, int go, int gp, float gq, float gr, float gs, float gt, FSharpList<string> gu) {
-      this.gm = gm; this.gn = gn; this.go = go; this.gp = gp;
-      this.gq = gq; this.gr = gr; this.gs = gs; this.gt = gt;
-      this.gu = gu;
+    public Model(Logic.Event cardEvent, string cardId, int corner, int score, float level, float zoom, float zoomStart, float zoomEnd, FSharpList<string> answerIds) {
+      this.cardEvent = cardEvent; this.cardId = cardId; this.corner = corner; this.score = score;
+      this.level = level; this.zoom = zoom; this.zoomStart = zoomStart; this.zoomEnd = zoomEnd;
+      this.answerIds = answerIds;
     }
 
     [CompilationMapping(SourceConstructFlags.Field, 0)]
-    public Logic.Event evt { get { return this.gm; } }
+    public Logic.Event evt { get { return this.cardEvent; } }
 
     [CompilationMapping(SourceConstructFlags.Field, 6)]
-    public float startZoom { get { return this.gs; } }
+    public float startZoom { get { return this.zoomStart; } }
 
     [CompilationMapping(SourceConstructFlags.Field, 7)]
-    public float endZoom { get { return this.gt; } }
+    public float endZoom { get { return this.zoomEnd; } }
 
     [CompilationMapping(SourceConstructFlags.Field, 8)]
-    public FSharpList<string> sc { get { return this.gu; } }
+    public FSharpList<string> sc { get { return this.answerIds; } }
 
     /// <summary>
     /// True once the casual level has reached the whole card, and after GameComplete.
     /// </summary>
-    public bool IsMaxZoom { get { return this.gq >= GameConstants.maxZoom; } }
+    public bool IsMaxZoom { get { return this.level >= GameConstants.maxZoom; } }
 
     public int CompareTo(Logic.Model obj) { return this.CompareTo(obj, LanguagePrimitives.GenericComparer); }
     public int CompareTo(object obj) { return this.CompareTo((Logic.Model)obj); }
@@ -279,15 +279,15 @@ public static class Logic {
       if (this != null) {
         if (obj0 != null) {
           // Lexicographic, in field order.
-          int num = this.gm.CompareTo(obj0.gm, comp);
-          if (num == 0) num = string.CompareOrdinal(this.gn, obj0.gn);
-          if (num == 0) num = this.go.CompareTo(obj0.go);
-          if (num == 0) num = this.gp.CompareTo(obj0.gp);
-          if (num == 0) num = Logic.compareFloat(this.gq, obj0.gq, comp);
-          if (num == 0) num = Logic.compareFloat(this.gr, obj0.gr, comp);
-          if (num == 0) num = Logic.compareFloat(this.gs, obj0.gs, comp);
-          if (num == 0) num = Logic.compareFloat(this.gt, obj0.gt, comp);
-          if (num == 0) num = this.gu.CompareTo(obj0.gu, comp);
+          int num = this.cardEvent.CompareTo(obj0.cardEvent, comp);
+          if (num == 0) num = string.CompareOrdinal(this.cardId, obj0.cardId);
+          if (num == 0) num = this.corner.CompareTo(obj0.corner);
+          if (num == 0) num = this.score.CompareTo(obj0.score);
+          if (num == 0) num = Logic.compareFloat(this.level, obj0.level, comp);
+          if (num == 0) num = Logic.compareFloat(this.zoom, obj0.zoom, comp);
+          if (num == 0) num = Logic.compareFloat(this.zoomStart, obj0.zoomStart, comp);
+          if (num == 0) num = Logic.compareFloat(this.zoomEnd, obj0.zoomEnd, comp);
+          if (num == 0) num = this.answerIds.CompareTo(obj0.answerIds, comp);
           return num;
         }
         return 1;
@@ -299,15 +299,15 @@ public static class Logic {
       if (this != null) {
         // Fields are folded from the last to the first, as Game.Model does.
         int num = 0;
-        num = Logic.hashStep(num, this.gu.GetHashCode(comp));
-        num = Logic.hashStep(num, this.gt.GetHashCode());
-        num = Logic.hashStep(num, this.gs.GetHashCode());
-        num = Logic.hashStep(num, this.gr.GetHashCode());
-        num = Logic.hashStep(num, this.gq.GetHashCode());
-        num = Logic.hashStep(num, this.gp);
-        num = Logic.hashStep(num, this.go);
-        num = Logic.hashStep(num, this.gn == null ? 0 : this.gn.GetHashCode());
-        num = Logic.hashStep(num, this.gm.GetHashCode(comp));
+        num = Logic.hashStep(num, this.answerIds.GetHashCode(comp));
+        num = Logic.hashStep(num, this.zoomEnd.GetHashCode());
+        num = Logic.hashStep(num, this.zoomStart.GetHashCode());
+        num = Logic.hashStep(num, this.zoom.GetHashCode());
+        num = Logic.hashStep(num, this.level.GetHashCode());
+        num = Logic.hashStep(num, this.score);
+        num = Logic.hashStep(num, this.corner);
+        num = Logic.hashStep(num, this.cardId == null ? 0 : this.cardId.GetHashCode());
+        num = Logic.hashStep(num, this.cardEvent.GetHashCode(comp));
         return num;
       }
       return 0;
@@ -319,10 +319,10 @@ public static class Logic {
       if (this != null) {
         Logic.Model obj0 = obj as Logic.Model;
         if (obj0 != null) {
-          return this.gm.Equals(obj0.gm, comp) && string.Equals(this.gn, obj0.gn) &&
-                 this.go == obj0.go && this.gp == obj0.gp &&
-                 this.gq == obj0.gq && this.gr == obj0.gr && this.gs == obj0.gs && this.gt == obj0.gt &&
-                 this.gu.Equals(obj0.gu, comp);
+          return this.cardEvent.Equals(obj0.cardEvent, comp) && string.Equals(this.cardId, obj0.cardId) &&
+                 this.corner == obj0.corner && this.score == obj0.score &&
+                 this.level == obj0.level && this.zoom == obj0.zoom && this.zoomStart == obj0.zoomStart && this.zoomEnd == obj0.zoomEnd &&
+                 this.answerIds.Equals(obj0.answerIds, comp);
         }
         return false;
       }
@@ -332,11 +332,11 @@ public static class Logic {
     public bool Equals(Logic.Model obj) {
       if (this != null) {
         if (obj != null) {
-          return this.gm.Equals(obj.gm) && string.Equals(this.gn, obj.gn) &&
-                 this.go == obj.go && this.gp == obj.gp &&
-                 Logic.equalsFloat(this.gq, obj.gq, true) && Logic.equalsFloat(this.gr, obj.gr, true) &&
-                 Logic.equalsFloat(this.gs, obj.gs, true) && Logic.equalsFloat(this.gt, obj.gt, true) &&
-                 this.gu.Equals(obj.gu);
+          return this.cardEvent.Equals(obj.cardEvent) && string.Equals(this.cardId, obj.cardId) &&
+                 this.corner == obj.corner && this.score == obj.score &&
+                 Logic.equalsFloat(this.level, obj.level, true) && Logic.equalsFloat(this.zoom, obj.zoom, true) &&
+                 Logic.equalsFloat(this.zoomStart, obj.zoomStart, true) && Logic.equalsFloat(this.zoomEnd, obj.zoomEnd, true) &&
+                 this.answerIds.Equals(obj.answerIds);
         }
         return false;
       }
@@ -426,7 +426,7 @@ public static class Logic {
   internal static Logic.Model deal(int points) {
     string card = Logic.cardSeq().Next();
     int corner = Utilities.RandomHelpers.SharedRandom.Next(Logic.corners.Length);
-    // gq is 1 in speed mode too, so that a new game after GameComplete is not at max zoom.
+    // level is 1 in speed mode too, so that a new game after GameComplete is not at max zoom.
     float endZoom = GameConstants.isSpeed ? GameConstants.maxZoom : 1f;
     return new Logic.Model(Logic.Event.None, card, corner, points, 1f, 1f, 1f, endZoom, Logic.answers(card));
   }
@@ -440,39 +440,39 @@ public static class Logic {
         return Logic.deal(0);
 
       case Logic.Action.Tags.Next:
-        return Logic.deal(s.gp);
+        return Logic.deal(s.score);
 
       case Logic.Action.Tags.ZoomValue:
-        return new Logic.Model(s.gm, s.gn, s.go, s.gp, s.gq, ((Logic.Action.ZoomValue)action).item, s.gs, s.gt, s.gu);
+        return new Logic.Model(s.cardEvent, s.cardId, s.corner, s.score, s.level, ((Logic.Action.ZoomValue)action).item, s.zoomStart, s.zoomEnd, s.answerIds);
 
       case Logic.Action.Tags.StopZooming:
         // Speed mode: the player stopped the card. The zoom after the answer runs from here to
         // the whole card, and a right answer scores by where it stopped.
-        if (!s.gm.IsNone) {
+        if (!s.cardEvent.IsNone) {
           return s;
         }
-        return new Logic.Model(s.gm, s.gn, s.go, s.gp, s.gq, s.gr, s.gr, GameConstants.maxZoom, s.gu);
+        return new Logic.Model(s.cardEvent, s.cardId, s.corner, s.score, s.level, s.zoom, s.zoom, GameConstants.maxZoom, s.answerIds);
 
       case Logic.Action.Tags.Zoom: {
         // Casual mode: one level more of the card, no further than the whole card.
-        float level = Math.Min(s.gq + 1f, GameConstants.maxZoom);
-        return new Logic.Model(s.gm, s.gn, s.go, s.gp, level, s.gr, s.gq, level, s.gu);
+        float level = Math.Min(s.level + 1f, GameConstants.maxZoom);
+        return new Logic.Model(s.cardEvent, s.cardId, s.corner, s.score, level, s.zoom, s.level, level, s.answerIds);
       }
 
       case Logic.Action.Tags.Answer: {
         // Only the first answer to a card counts.
-        if (!s.gm.IsNone) {
+        if (!s.cardEvent.IsNone) {
           return s;
         }
-        bool right = string.Equals(((Logic.Action.Answer)action).item, s.gn);
-        int won = right ? Logic.points(GameConstants.isSpeed ? s.gs : s.gq) : 0;
-        return new Logic.Model(right ? Logic.Event.Right : Logic.Event.Error, s.gn, s.go, s.gp + won, s.gq, s.gr, s.gs, s.gt, s.gu);
+        bool right = string.Equals(((Logic.Action.Answer)action).item, s.cardId);
+        int won = right ? Logic.points(GameConstants.isSpeed ? s.zoomStart : s.level) : 0;
+        return new Logic.Model(right ? Logic.Event.Right : Logic.Event.Error, s.cardId, s.corner, s.score + won, s.level, s.zoom, s.zoomStart, s.zoomEnd, s.answerIds);
       }
 
       default:
-        // GameComplete. Setting gq to maxZoom makes IsMaxZoom hold, so Game.updateModel stops
+        // GameComplete. Setting level to maxZoom makes IsMaxZoom hold, so Game.updateModel stops
         // the clock.
-        return new Logic.Model(Logic.Event.Complete, s.gn, s.go, s.gp, GameConstants.maxZoom, s.gr, s.gs, s.gt, s.gu);
+        return new Logic.Model(Logic.Event.Complete, s.cardId, s.corner, s.score, GameConstants.maxZoom, s.zoom, s.zoomStart, s.zoomEnd, s.answerIds);
     }
   }
 }

@@ -340,8 +340,8 @@ namespace App
         {
             internal Tuple<float, string> Invoke(Logic.Model arg)
             {
-                // The pair is gq with gn, and GetCornerValue reads the same gq value.
-                return new Tuple<float, string>(arg.gq, arg.gn);
+                // The pair is level with cardId, and GetCornerValue reads the same level value.
+                return new Tuple<float, string>(arg.level, arg.cardId);
                 }
         }
         [Serializable]
@@ -395,7 +395,7 @@ namespace App
         {
             internal int Invoke(Logic.Model arg)
             {
-                return arg.gp;
+                return arg.score;
             }
         }
         [Serializable]
@@ -410,7 +410,7 @@ namespace App
 
             public override Unit Invoke(Logic.Model x)
             {
-                ScoreView.Score.text = x.gp.ToString();
+                ScoreView.Score.text = x.score.ToString();
                 return null;
             }
         }
@@ -448,7 +448,7 @@ namespace App
         {
             internal string Invoke(Logic.Model arg)
             {
-                return arg.gn;
+                return arg.cardId;
             }
         }
         [Serializable]
@@ -460,7 +460,7 @@ namespace App
 
             public override Unit Invoke(Logic.Model x)
             {
-                SoundManager.playCard(x.gn);
+                SoundManager.playCard(x.cardId);
                 return null;
                 }
         }
@@ -506,7 +506,7 @@ namespace App
         {
             internal string Invoke(Logic.Model arg)
             {
-                return arg.gn;
+                return arg.cardId;
                 }
         }
         [Serializable]
@@ -525,10 +525,10 @@ namespace App
                 // computed from the new sprite.
                 CardView.setActive(true);
                 Image image = CardView.gameObject.GetComponent<Image>();
-                // The model's gn is the key for the card sprite.
-                image.sprite = Atlas.getCardSprite(x.gn);
+                // The model's cardId is the key for the card sprite.
+                image.sprite = Atlas.getCardSprite(x.cardId);
                 CardView.updateImgScale(image);
-                CardView.corner = x.go;
+                CardView.corner = x.corner;
                 CardView.cardUpdate(x);
                 return null;
             }
@@ -538,7 +538,7 @@ namespace App
         {
             internal float Invoke(Logic.Model arg)
             {
-                return arg.gr;
+                return arg.zoom;
             }
         }
         [Serializable]
@@ -553,7 +553,7 @@ namespace App
 
             public override Unit Invoke(Logic.Model x)
             {
-                CardView.setZoom(x.gr);
+                CardView.setZoom(x.zoom);
                 return null;
             }
         }
@@ -562,7 +562,7 @@ namespace App
         {
             internal float Invoke(Logic.Model arg)
             {
-                return arg.gq;
+                return arg.level;
             }
         }
         [Serializable]
@@ -679,11 +679,11 @@ namespace App
                 // The collider stays off while the event image is shown, so further clicks are
                 // ignored until HideAndNext turns it back on.
                 this.collider.enabled = false;
-                // The image and the sound are both looked up by the model's gm event. An event
+                // The image and the sound are both looked up by the model's cardEvent. An event
                 // missing from the sounds map throws KeyNotFoundException.
-                GameObject result = MainClickView.imgs[arg.gm];
+                GameObject result = MainClickView.imgs[arg.cardEvent];
                 UnityUtl.getSpriteRenderer(result).enabled = true;
-                SoundManager.play(sounds[arg.gm]);
+                SoundManager.play(sounds[arg.cardEvent]);
                 return result;
             }
         }
@@ -744,7 +744,7 @@ namespace App
         {
             internal FSharpList<string> Invoke(Logic.Model arg)
             {
-                return arg.gu;
+                return arg.answerIds;
             }
         }
         [Serializable]
@@ -762,7 +762,7 @@ namespace App
                 string card = tupledArg.Item1;
                 int i = tupledArg.Item2;
                 // i comes from zipWithIndex, so smallCards must have at least as many entries as
-                // gu has names. Any extra small cards keep their earlier contents.
+                // answerIds has names. Any extra small cards keep their earlier contents.
                 AnswerListView.smallCards[i].Init(card);
                 return null;
             }
@@ -779,7 +779,7 @@ namespace App
 
             public override Unit Invoke(Logic.Model x)
             {
-                ListModule.Iterate(new InitSmallCard(AnswerListView), Utilities.List.zipWithIndex(x.gu));
+                ListModule.Iterate(new InitSmallCard(AnswerListView), Utilities.List.zipWithIndex(x.answerIds));
 
                 return null;
             }
@@ -827,7 +827,7 @@ namespace App
         {
             internal Logic.Event Invoke(Logic.Model arg)
             {
-                return arg.gm;
+                return arg.cardEvent;
             }
         }
         [Serializable]
@@ -835,7 +835,7 @@ namespace App
         {
             internal bool Invoke(Logic.Model arg)
             {
-                                Logic.Event _arg = arg.gm;
+                                Logic.Event _arg = arg.cardEvent;
                 // Only the Complete event passes this filter. Every other event is dropped before
                 // the score is saved.
                 return Logic.Event.Complete.Equals(_arg, LanguagePrimitives.GenericEqualityComparer);
@@ -852,7 +852,7 @@ namespace App
             {
                 // The score is stored before the scene changes. Loading the score scene first
                 // would drop this callback before the score is saved.
-                Scores.addScore(x.gp);
+                Scores.addScore(x.score);
                 Application.LoadLevel(GameConstants.Scene.score);
                 return null;
                 }

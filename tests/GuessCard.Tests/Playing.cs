@@ -48,7 +48,7 @@ static class Playing
     /// </summary>
     public static string AnswerCard(bool right)
     {
-        var name = CardDB.byId[Game.state.logic.gn].Name;
+        var name = CardDB.byId[Game.state.logic.cardId].Name;
         return Regex.Matches(Engine.Screen(), "^Answers/(card\\d)/Name \"([^\"]*)\"", RegexOptions.Multiline)
             .First(m => (m.Groups[2].Value == name) == right).Groups[1].Value;
     }

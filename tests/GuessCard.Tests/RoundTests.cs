@@ -13,7 +13,7 @@ public class RoundTests
     {
         var output = Playing.Start();
         Playing.Run("click " + mode, "click Start", "wait 2");
-        var card = Game.state.logic.gn;
+        var card = Game.state.logic.cardId;
         var cardSound = scene == GameConstants.Scene.sound ? "sound Sounds/Card/" + card + "\n" : "";
         Assert.EndsWith("scene " + scene + "\n" + cardSound, output.ToString());
         Assert.Equal("Answers (off)", Playing.Line("Answers"));
@@ -26,16 +26,16 @@ public class RoundTests
         Assert.Equal("Card/Mask/Face (off)", Playing.Line("Card/Mask/Face"));
 
         Playing.Run("click " + Playing.AnswerCard(true));
-        var points = Game.state.logic.gp;
+        var points = Game.state.logic.score;
         Assert.InRange(points, 70, 80);
         Assert.EndsWith("sound Sounds/Right\n", output.ToString());
         Assert.Equal("Play/New Game Object Sprites/Right", Playing.Line("Play/New Game Object"));
         Assert.Equal("Score \"" + points + "\"", Playing.Line("Score"));
 
-        var first = Game.state.logic.gn;
+        var first = Game.state.logic.cardId;
         Playing.Run("wait " + Sizes.answerTime);
         Assert.Equal("Card/Mask/Face", Playing.Line("Card/Mask/Face"));
-        Assert.NotEqual(first, Game.state.logic.gn);
+        Assert.NotEqual(first, Game.state.logic.cardId);
         Assert.Equal("Play", Playing.Line("Play"));
 
         Playing.Run("wait 1", "click Play");

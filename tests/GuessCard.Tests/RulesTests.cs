@@ -28,25 +28,25 @@ public class RulesTests
         Assert.Equal(4f, card.startZoom);
         Assert.Equal(GameConstants.maxZoom, card.endZoom);
 
-        Game.updateLogic(Logic.Action.NewAnswer(card.gn));
+        Game.updateLogic(Logic.Action.NewAnswer(card.cardId));
         Assert.Equal(Logic.Event.Right, Game.state.logic.evt);
-        Assert.Equal(66, Game.state.logic.gp); // 100 * (10 - 4) / 9, rounded down
+        Assert.Equal(66, Game.state.logic.score); // 100 * (10 - 4) / 9, rounded down
 
-        var other = card.sc.First(id => id != card.gn);
+        var other = card.sc.First(id => id != card.cardId);
         Game.updateLogic(Logic.Action.NewAnswer(other));
         Game.updateLogic(Logic.Action.StopZooming);
         Assert.Equal(Logic.Event.Right, Game.state.logic.evt);
-        Assert.Equal(66, Game.state.logic.gp);
+        Assert.Equal(66, Game.state.logic.score);
         Assert.Equal(4f, Game.state.logic.startZoom);
 
         Game.updateLogic(Logic.Action.Next);
         var next = Stop(2f);
-        Game.updateLogic(Logic.Action.NewAnswer(next.sc.First(id => id != next.gn)));
+        Game.updateLogic(Logic.Action.NewAnswer(next.sc.First(id => id != next.cardId)));
         Assert.Equal(Logic.Event.Error, Game.state.logic.evt);
-        Assert.Equal(66, Game.state.logic.gp);
+        Assert.Equal(66, Game.state.logic.score);
 
         Game.updateLogic(Logic.Action.Start);
-        Assert.Equal(0, Game.state.logic.gp);
+        Assert.Equal(0, Game.state.logic.score);
     }
 
     [Fact]
@@ -55,10 +55,10 @@ public class RulesTests
         var seen = new List<Logic.Event>();
         var subscription = Game.rightError.Subscribe(m => seen.Add(m.evt));
         Game.updateLogic(Logic.Action.Start);
-        Game.updateLogic(Logic.Action.NewAnswer(Game.state.logic.gn));
+        Game.updateLogic(Logic.Action.NewAnswer(Game.state.logic.cardId));
         Game.updateLogic(Logic.Action.Next);
         Assert.Equal(Logic.Event.None, Game.state.logic.evt);
-        Game.updateLogic(Logic.Action.NewAnswer(Game.state.logic.gn));
+        Game.updateLogic(Logic.Action.NewAnswer(Game.state.logic.cardId));
         subscription.Dispose();
         Assert.Equal(new[] { Logic.Event.Right, Logic.Event.Right }, seen);
     }
@@ -72,9 +72,9 @@ public class RulesTests
         for (var i = 0; i < pool.Length; i++)
         {
             var card = Game.state.logic;
-            dealt.Add(card.gn);
+            dealt.Add(card.cardId);
             Assert.Equal(GameConstants.getAnswerCount(), card.sc.Distinct().Count());
-            Assert.Contains(card.gn, card.sc);
+            Assert.Contains(card.cardId, card.sc);
             Assert.Equal(Logic.Event.None, card.evt);
             Game.updateLogic(Logic.Action.Next);
         }
