@@ -37,7 +37,7 @@ public static partial class CardDB {
   [CompilationMapping(SourceConstructFlags.Value)]
   public static FSharpList<string> soundIds {
     get {
-      return CardDataCache.FeaturedCardIds;
+      return CardDataCache.SoundCardIds;
     }
   }
   [Serializable]
@@ -248,6 +248,6 @@ namespace App
     /// The ids whose card sound ships (Resources "Sounds/Card/&lt;id&gt;").
     /// </summary>
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly FSharpList<string> FeaturedCardIds = ListModule.OfArray(new[] { "gc01", "gc02", "gc03", "gc04", "gc05", "gc06", "gc07", "gc08" });
+    internal static readonly FSharpList<string> SoundCardIds = ListModule.OfArray(new[] { "gc01", "gc02", "gc03", "gc04", "gc05", "gc06", "gc07", "gc08" });
   }
 }

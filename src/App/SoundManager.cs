@@ -27,7 +27,7 @@ public static class SoundManager{
     public static GameObject gameObject { get { return SoundAssets.OneShotHostObject; } }
     public static AudioSource audioSource { get { return SoundAssets.OneShotAudioSource; } }
 
-    public static GameObject gameObject2 { get { return SoundAssets.CardHostObject; } }
+    public static GameObject cardGameObject { get { return SoundAssets.CardHostObject; } }
     public static AudioSource cardAudioSource { get { return SoundAssets.CardAudioSource; } }
     public static DateTime startTime {
         get { return SoundAssets.CardStartTime; }
@@ -96,7 +96,7 @@ namespace App {
             UnityEngine.Object.DontDestroyOnLoad(SoundManager.audioSource);
 
             CardHostObject = new GameObject("card audio");
-            CardAudioSource = SoundManager.gameObject2.AddComponent<AudioSource>();
+            CardAudioSource = SoundManager.cardGameObject.AddComponent<AudioSource>();
             UnityEngine.Object.DontDestroyOnLoad(SoundManager.cardAudioSource);
 
             // This seeds the start time so stopCard gives a finite value even if it is called

@@ -336,11 +336,11 @@ namespace App
             }
         }
         [Serializable]
-        internal sealed class ToTextPair
+        internal sealed class GetLevelAndCardId
         {
             internal Tuple<float, string> Invoke(Logic.Model arg)
             {
-                // The pair is level with cardId, and GetCornerValue reads the same level value.
+                // The pair is level with cardId, and GetZoomLevel reads the same level value.
                 return new Tuple<float, string>(arg.level, arg.cardId);
                 }
         }
@@ -558,7 +558,7 @@ namespace App
             }
         }
         [Serializable]
-        internal sealed class GetCornerValue
+        internal sealed class GetZoomLevel
         {
             internal float Invoke(Logic.Model arg)
             {

@@ -16,9 +16,9 @@ public static partial class UnityUtl{
         
             // The "%A %A" format takes the time of day and then the value, in that order, to match
             // the tuple type arguments.
-            var ss = ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<TimeSpan, FSharpFunc<T, string>>, Unit, string, string, Tuple<TimeSpan, T>>("%A %A"));
+            var format = ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<TimeSpan, FSharpFunc<T, string>>, Unit, string, string, Tuple<TimeSpan, T>>("%A %A"));
             var now = DateTime.Now;
-            Debug.Log(FSharpFunc<TimeSpan, T>.InvokeFast(ss, now.TimeOfDay, x));
+            Debug.Log(FSharpFunc<TimeSpan, T>.InvokeFast(format, now.TimeOfDay, x));
         
     }
 

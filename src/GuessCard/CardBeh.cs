@@ -67,10 +67,10 @@ namespace GuessCard
             bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, float>(new App.UiCallbacks.GetZoomValue().Invoke)),
                     this, new App.UiCallbacks.ApplyZoom(this));
 
-            // Casual mode starts a new zoom each time the corner changes; speed mode reactivates
+            // Casual mode starts a new zoom each time the zoom level changes; speed mode reactivates
             // and zooms on every right or wrong answer.
             if (!GameConstants.isSpeed){
-                bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, float>(new App.UiCallbacks.GetCornerValue().Invoke)),
+                bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, float>(new App.UiCallbacks.GetZoomLevel().Invoke)),
                     this, new App.UiCallbacks.StartCasualZoomingHandler(this));
             } else {
                 bind<Logic.Model>(Game.rightError, this, new App.UiCallbacks.ActivateAndZoom(this));

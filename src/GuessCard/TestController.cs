@@ -20,11 +20,11 @@ namespace GuessCard
         //UNITY EVENTS
         public void Update()
         {
-            // asd is created anew on every frame, so its count never goes past 1.
-            FSharpRef<int> asd = Operators.Ref(0);
+            // clicks is created anew on every frame, so its count never goes past 1.
+            FSharpRef<int> clicks = Operators.Ref(0);
             if (Input.GetMouseButtonUp(0))
             {
-                asd.Value = asd.Value + 1;
+                clicks.Value = clicks.Value + 1;
 
                 SpriteRenderer sp = this.GetComponent<SpriteRenderer>();
 

@@ -29,7 +29,7 @@ namespace GuessCard
             // Outside speed mode the bar restarts when the card changes and the timer stops on a
             // right or wrong answer.
             if (!GameConstants.isSpeed) {
-                bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, Tuple<float, string>>(new App.UiCallbacks.ToTextPair().Invoke)),
+                bind<Logic.Model>(Game.logicChanges.DistinctUntilChanged(new Func<Logic.Model, Tuple<float, string>>(new App.UiCallbacks.GetLevelAndCardId().Invoke)),
                         this, new App.UiCallbacks.RestartTween(tweener));
                 bind<Logic.Model, Timer.Action>(Game.rightError,
                         this, Timer.Action.Stop, new App.UiCallbacks.UpdateTimer());
