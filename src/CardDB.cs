@@ -100,7 +100,7 @@ public static partial class CardDB {
         }
         return 1;
       }
-      if (((obj == null) ? null : (object)obj) != null) {
+      if (obj != null) {
         return -1;
       }
       return 0;
@@ -116,7 +116,7 @@ public static partial class CardDB {
       // throws. The comp argument is not used.
       CardDB.Card o = (CardDB.Card)obj;
       if (this != null) {
-        if (((obj == null) ? null : (object)obj) != null) {
+        if (obj != null) {
           int idOrder = string.CompareOrdinal(this.CardId, o.CardId);
           if (idOrder < 0) {
             return idOrder;
@@ -138,7 +138,7 @@ public static partial class CardDB {
         }
         return 1;
       }
-      if (((obj == null) ? null : (object)obj) != null) {
+      if (obj != null) {
         return -1;
       }
       return 0;
@@ -168,10 +168,9 @@ public static partial class CardDB {
       if (this != null) {
         CardDB.Card card = obj as CardDB.Card;
         if (card != null) {
-          CardDB.Card card2 = card;
-          if (string.Equals(this.CardId, card2.CardId)) {
-            if (string.Equals(this.CardName, card2.CardName)) {
-              return this.CardCost == card2.CardCost;
+          if (string.Equals(this.CardId, card.CardId)) {
+            if (string.Equals(this.CardName, card.CardName)) {
+              return this.CardCost == card.CardCost;
             }
             return false;
           }
@@ -179,11 +178,11 @@ public static partial class CardDB {
         }
         return false;
       }
-      return ((obj == null) ? null : (object)obj) == null;
+      return obj == null;
     }
     public bool Equals(CardDB.Card obj) {
       if (this != null) {
-        if (((obj == null) ? null : (object)obj) != null) {
+        if (obj != null) {
           if (this.CardId == obj.CardId) {
             if (this.CardName == obj.CardName) {
               return this.CardCost == obj.CardCost;
@@ -194,7 +193,7 @@ public static partial class CardDB {
         }
         return false;
       }
-      return ((obj == null) ? null : (object)obj) == null;
+      return obj == null;
     }
     /// <summary>
     /// Null or any object that is not a Card is never equal.

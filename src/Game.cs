@@ -15,33 +15,27 @@ public static partial class Game{
   /// or Zoom to the logic part.
   /// </summary>
   public static Game.Model updateModel(Game.Model s, Game.Action action) {
-    Game.Model fsStarted = s;
+    Game.Model model;
     Action.Logic _logic = action as Action.Logic;
     if (_logic == null) {
       // Any action that is not a Logic case is assumed to be Timer. The direct cast throws
       // InvalidCastException if a null action or a new union case reaches this point.
       Action.Timer _timer = (Action.Timer)action;
-      Game.Model fsStarted0 = updateTimerPart(fsStarted, _timer.Item);
-      Game.Model fsStarted1 = fsStarted0;
+      model = updateTimerPart(s, _timer.Item);
       // The timeout check reads the timer state after this action is applied, so the tick that
       // runs the clock out also triggers the logic step in the same update. In speed mode a
       // timeout ends the round; otherwise it only zooms in.
-      if (fsStarted1.timer.isGameTimeOut) {
-        Game.Model fsStarted2 = fsStarted0;
-        Logic.Action fsStarted3 =
-        (GameConstants.isSpeed ? Logic.Action.GameComplete :  Logic.Action.Zoom);
-        fsStarted0 = updateLogicPart(fsStarted2, fsStarted3);
+      if (model.timer.isGameTimeOut) {
+        model = updateLogicPart(model, GameConstants.isSpeed ? Logic.Action.GameComplete : Logic.Action.Zoom);
       }
-      fsStarted = fsStarted0;
     }
     else {
-      fsStarted = updateLogicPart(fsStarted, _logic.Item);
+      model = updateLogicPart(s, _logic.Item);
     }
-    Game.Model fsStarted4 = fsStarted;
     // In speed mode, once the logic reaches full zoom, the timer is stopped on every update,
     // whichever action arrived. This runs after the timeout branch, so a Zoom applied there that
     // reaches full zoom also stops the timer in the same call.
-    return ((GameConstants.isSpeed && fsStarted4.logic.IsMaxZoom) ?  updateTimerPart(fsStarted4, Timer.Action.Stop) :  fsStarted4);
+    return ((GameConstants.isSpeed && model.logic.IsMaxZoom) ?  updateTimerPart(model, Timer.Action.Stop) :  model);
   }
 
   /// <summary>
@@ -186,8 +180,7 @@ public static partial class Game{
     public int Tag {
       [DebuggerNonUserCode]
       get {
-        Game.Action _this = this;
-        return (_this is Action.Timer ? 1 :  0);
+        return (this is Action.Timer ? 1 :  0);
       }
     }
 
@@ -268,9 +261,8 @@ public static partial class Game{
 
     public bool Equals (object obj, IEqualityComparer comp) {
       if (this != null) {
-        Game.Action _tmp = obj as Action;
-        if (_tmp != null) {
-          Game.Action obj0 = _tmp;
+        Game.Action obj0 = obj as Action;
+        if (obj0 != null) {
           int _tag = (this is Action.Timer ? 1 :  0);
           int _tag0 = (obj0 is Action.Timer ? 1 :  0);
           // Values of different cases are never equal, even if their payloads would compare equal.
@@ -500,9 +492,8 @@ public static partial class Game{
 
     public bool Equals (object obj, IEqualityComparer comp) {
       if (this != null) {
-        Model _tmp = obj as Model;
-        if (_tmp != null) {
-          Model obj0 = _tmp;
+        Model obj0 = obj as Model;
+        if (obj0 != null) {
           // Short-circuits, so timerPart is compared only when the logic parts are equal.
           return comp.Equals(this.logicPart, obj0.logicPart) ? comp.Equals(this.timerPart, obj0.timerPart) :  false;
         }
@@ -611,13 +602,9 @@ public static partial class Game{
     /// HasValuePredicate and OptionValueGetter then unwrap the Logic actions, in that order.
     /// </summary>
     internal FSharpOption<Logic.Action> Invoke(Game.Action arg) {
-      Game.Action _arg = arg;
-      Action.Logic _logic = _arg as Action.Logic;
+      Action.Logic _logic = arg as Action.Logic;
       if (_logic != null) {
-        Logic.Action _fsInvokeResult = _logic.item;
-        FSharpOption<Logic.Action> _resultValue =
-        FSharpOption<Logic.Action>.Some(_fsInvokeResult);
-        return _resultValue;
+        return FSharpOption<Logic.Action>.Some(_logic.item);
       }
       
       // Null is the F# representation of None, not a missing value.

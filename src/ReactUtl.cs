@@ -17,12 +17,12 @@ public static class ReactUtl
     [CompilationArgumentCounts(new int[] { 1, 2 })]
     public static void bind<T>(UniRx.IObservable<T> m, Component gameObject, FSharpFunc<T, Unit> action)
     {
-        IDisposable disposable = ObservableExtensions.Subscribe<T>(m, new Action<T>(new ReactUtl.ActionBinder<T>(action).Invoke)).AddTo(gameObject);
+        ObservableExtensions.Subscribe<T>(m, new Action<T>(new ReactUtl.ActionBinder<T>(action).Invoke)).AddTo(gameObject);
     }
     [CompilationArgumentCounts(new int[] { 1, 2 })]
     public static void bind<T>(UniRx.IObservable<T> m, Component gameObject, UniRx.IObserver<T> observer)
     {
-        IDisposable disposable = m.Subscribe(observer).AddTo(gameObject);
+        m.Subscribe(observer).AddTo(gameObject);
     }
     /// <summary>
     /// Ignores the emitted value and calls action with the fixed value captured at subscribe time,
@@ -31,7 +31,7 @@ public static class ReactUtl
     [CompilationArgumentCounts(new int[] { 1, 3 })]
     public static void bind<T, A>(UniRx.IObservable<T> m, Component gameObject, A value, FSharpFunc<A, Unit> action)
     {
-        IDisposable disposable = ObservableExtensions.Subscribe<T>(m, new Action<T>(new ReactUtl.ValueActionBinder<T, A>(value, action).Invoke)).AddTo(gameObject);
+        ObservableExtensions.Subscribe<T>(m, new Action<T>(new ReactUtl.ValueActionBinder<T, A>(value, action).Invoke)).AddTo(gameObject);
     }
     [CompilationMapping(SourceConstructFlags.Closure)]
     [Serializable]

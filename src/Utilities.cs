@@ -146,12 +146,9 @@ public static partial class Utilities {
     scan1<a> (FSharpFunc <a, FSharpFunc <a, a>> folder, FSharpList<a> l) {
       switch (l) {
         case FSharpList<a> l_ when l_.TailOrNull != null:
-          var t = l_;
-          var ts = t.TailOrNull;
-          var hh = t.HeadOrDefault;
           // The first element is the seed, so the result is as long as the input. For example,
           // with addition, [1;2;3] gives [1;3;6].
-          return ListModule.Scan(folder, hh, ts);
+          return ListModule.Scan(folder, l_.HeadOrDefault, l_.TailOrNull);
         default:
           // Only lists with at least one element get past the pattern above; an empty list always
           // throws here.
@@ -176,16 +173,15 @@ public static partial class Utilities {
         // This recursion stops as soon as the first row is empty, so rows longer than the first
         // are cut to its length. For example, [[1;2];[3;4;5]] gives [[1;3];[2;4]].
         case FSharpList<FSharpList<a>> M when M.TailOrNull != null && M.HeadOrDefault.TailOrNull != null:
-          var M1 = M;
           return
             FSharpList<FSharpList<a>>.Cons(
               ListModule.Map(
                 FSharpFunc<FSharpList<a>, a>.FromConverter(list => ListModule.Head(list)),
-                M1),
+                M),
               List.transpose(
                 ListModule.Map(
                   FSharpFunc<FSharpList<a>, FSharpList<a>>.FromConverter(list => ListModule.Tail(list)),
-                  M1)));
+                  M)));
         default:
           return FSharpList<FSharpList<a>>.Empty;
       }
@@ -205,11 +201,10 @@ public static partial class Utilities {
         return FSharpList<FSharpList<a>>.Cons(
           FSharpList<a>.Cons(e, FSharpList<a>.Empty),
           FSharpList<FSharpList<a>>.Empty);
-      var L = l;
       var xs = l.TailOrNull;
       var x = l.HeadOrDefault;
       return FSharpList<FSharpList<a>>.Cons(
-        FSharpList<a>.Cons(e, L),
+        FSharpList<a>.Cons(e, l),
         SeqModule.ToList(
           from xs_0 in distribute(e, xs)
             select FSharpList<a>.Cons(x, xs_0)));

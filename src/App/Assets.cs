@@ -380,7 +380,7 @@ public static partial class Atlas
             if (comparison != 0) {
                 return comparison;
             }
-            int comparison2 = this.frameSize.CompareTo((object)obj.frameSize, LanguagePrimitives.GenericComparer);
+            int comparison2 = this.frameSize.CompareTo(obj.frameSize, LanguagePrimitives.GenericComparer);
             if (comparison2 != 0) {
                 return comparison2;
             }
@@ -403,7 +403,7 @@ public static partial class Atlas
             if (num != 0) {
                 return num;
             }
-            int num2 = this.frameSize.CompareTo((object)frame.frameSize, comp);
+            int num2 = this.frameSize.CompareTo(frame.frameSize, comp);
             if (num2 != 0) {
                 return num2;
             }
@@ -435,7 +435,7 @@ public static partial class Atlas
                 return obj == null;
             }
             Atlas.Frame frame = obj as Atlas.Frame;
-            return frame != null && string.Equals(this.fileName, frame.fileName) && this.frameSize.Equals((object)frame.frameSize, comp) && this.frameIndex == frame.frameIndex;
+            return frame != null && string.Equals(this.fileName, frame.fileName) && this.frameSize.Equals(frame.frameSize, comp) && this.frameIndex == frame.frameIndex;
         }
         public bool Equals(Atlas.Frame obj)
         {

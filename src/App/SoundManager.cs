@@ -54,15 +54,9 @@ public static class SoundManager{
     /// first use of SoundAssets.
     /// </summary>
     public static void stopCard(){
-        double TotalMilliseconds;
-        {
-            var t = DateTime.Now - startTime;
-            TotalMilliseconds = t.TotalMilliseconds;
-        };
         // The cast wraps or becomes undefined beyond int range, which is about 24.8 days of
         // milliseconds.
-        var int_dou = (int)TotalMilliseconds;
-        cardTime = int_dou;
+        cardTime = (int)(DateTime.Now - startTime).TotalMilliseconds;
         cardAudioSource.Stop();
     }
 

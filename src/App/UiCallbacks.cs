@@ -229,22 +229,19 @@ namespace App
                 var scoreRank = ListModule.Map(new ToUserScore(), Utilities.List.zipWithIndex(SeqModule.ToList(scoreList.GetScoreList())));
 
                 // check if your score is in the top list
-                var fun1 = new GetUserName();
                 // The player counts as in the top list when any entry has the same user name.
                 // Names are compared, not scores, so two players with one name look like a single
                 // entry.
-                var userInTopResults = Utilities.List.contains(userName).Invoke(ListModule.Map(fun1, scoreRank));
+                var userInTopResults = Utilities.List.contains(userName).Invoke(ListModule.Map(new GetUserName(), scoreRank));
                 // add user score if it is not in the top list
                 var scoreItems = userInTopResults ? scoreRank : Operators.op_Append(scoreRank, FSharpList<Services.UserScore>.Cons(scoreRes, FSharpList<Services.UserScore>.Empty));
 
                 // result
-                var fun2 = new CreateScoreItem(@this);
-                FSharpList<GameObject> scoreObjs = ListModule.Map(fun2, scoreItems);
+                FSharpList<GameObject> scoreObjs = ListModule.Map(new CreateScoreItem(@this), scoreItems);
                 // The rows are stacked with a spacing of 50 first. Each row is then moved up by
                 // 180, so the shift applies to the stacked positions.
                 UnityUtl.stackV2(scoreObjs, 50f, false);
-                var fun3 = new MoveItemUp();
-                ListModule.Iterate(fun3, scoreObjs);
+                ListModule.Iterate(new MoveItemUp(), scoreObjs);
                 return null;
                 }
         }
@@ -257,10 +254,9 @@ namespace App
 
             public override Unit Invoke(com.shephertz.app42.paas.sdk.csharp.game.Game scoreList)
             {
-                var fun = new ShowLeaderboard(@this, userName, scoreList);
                 // The rank request is made only after the top list has arrived, so ShowLeaderboard
                 // always gets both lists.
-                Services.getRank(userName, fun);
+                Services.getRank(userName, new ShowLeaderboard(@this, userName, scoreList));
                 return null;
                 }
         }
@@ -279,10 +275,9 @@ namespace App
 
             public override Unit Invoke(Unit unitVar)
             {
-                var fun = new FetchRank(@this, userName);
                 // This starts the leaderboard chain: top list, then the user's rank, then building
                 // the rows.
-                Services.getTop(fun);
+                Services.getTop(new FetchRank(@this, userName));
                 return null;
                 }
         }
@@ -426,7 +421,6 @@ namespace App
 
             internal Logic.Action Invoke(UniRx.Unit arg)
             {
-                UniRx.Unit _arg = arg;
                 return Logic.Action.NewAnswer(CardSmallView.cardId);
                 }
         }
@@ -469,10 +463,9 @@ namespace App
         {
             internal bool Invoke(Logic.Action arg)
             {
-                                Logic.Action _arg = arg;
                 // StopZooming is a case with no data, so structural equality compares only the
                 // case.
-                return Logic.Action.StopZooming.Equals(_arg, LanguagePrimitives.GenericEqualityComparer);
+                return Logic.Action.StopZooming.Equals(arg, LanguagePrimitives.GenericEqualityComparer);
             }
         }
         [Serializable]
@@ -482,9 +475,8 @@ namespace App
             {
             }
 
-            public override Unit Invoke(Logic.Action _arg3)
+            public override Unit Invoke(Logic.Action action)
             {
-                Logic.Action _arg = _arg3;
                 // Every action this callback gets stops the card sound. The argument is not read,
                 // so filtering has to happen upstream, for example with IsStopZooming.
                 SoundManager.stopCard();
@@ -603,8 +595,7 @@ namespace App
         {
             internal bool Invoke(Logic.Action arg)
             {
-                                Logic.Action _arg = arg;
-                return Logic.Action.StopZooming.Equals(_arg, LanguagePrimitives.GenericEqualityComparer);
+                return Logic.Action.StopZooming.Equals(arg, LanguagePrimitives.GenericEqualityComparer);
             }
         }
         [Serializable]
@@ -617,9 +608,8 @@ namespace App
                             this.CardView = cardView;
                 }
 
-            public override Unit Invoke(Logic.Action _arg4)
+            public override Unit Invoke(Logic.Action action)
             {
-                Logic.Action _arg = _arg4;
                 CardView.setActive(false);
                 // The card is hidden and then its tweener is killed, so an animation that is still
                 // running does not keep changing a card that is no longer shown.
@@ -647,9 +637,8 @@ namespace App
             {
             }
 
-            public override Unit Invoke(Logic.Event _arg5, GameObject x)
+            public override Unit Invoke(Logic.Event cardEvent, GameObject x)
             {
-                Logic.Event _arg = _arg5;
                 // After the reset, the clicked image is left at sortingOrder 2 with its renderer
                 // turned off, ready for the next time it is shown.
                 UnityUtl.getSpriteRenderer(x);
@@ -721,9 +710,8 @@ namespace App
             /// The int only sets how many cards get created. Each call adds one CardSmall prefab
             /// under the answer list.
             /// </summary>
-            public override CardSmallBeh Invoke(int _arg1)
+            public override CardSmallBeh Invoke(int index)
             {
-                int _arg = _arg1;
                 return UnityUtl.instantiateChild(AnswerListView.gameObject, Prefab.CardSmall).GetComponent<CardSmallBeh>();
             }
         }
@@ -796,18 +784,16 @@ namespace App
 
             public override Unit Invoke(Logic.Action x)
             {
-                Logic.Action _arg = x;
-
-                // Tag 2 switches to the zoom view only in speed mode. Outside speed mode a tag-2
-                // action leaves both views as they are.
-                if (_arg.Tag == 2 && GameConstants.isSpeed)
+                // ZoomValue switches to the zoom view only in speed mode. Outside speed mode a
+                // ZoomValue action leaves both views as they are.
+                if (x.Tag == Logic.Action.Tags.ZoomValue && GameConstants.isSpeed)
                 {
                     AnswerListView.gameObject.SetActive(false);
                     AnswerListView.Zoom.SetActive(true);
                     return null;
                 }
 
-                else if  (_arg.Tag == 0 ||_arg.Tag == 1 ||_arg.Tag == 3 || _arg.Tag == 4 || _arg.Tag == 5 || _arg.Tag == 6)
+                else if  (x.Tag == Logic.Action.Tags.Start || x.Tag == Logic.Action.Tags.Next || x.Tag == Logic.Action.Tags.StopZooming || x.Tag == Logic.Action.Tags.Zoom || x.Tag == Logic.Action.Tags.Answer || x.Tag == Logic.Action.Tags.GameComplete)
                 {
                     AnswerListView.gameObject.SetActive(true);
                     AnswerListView.Zoom.SetActive(false);
@@ -835,10 +821,9 @@ namespace App
         {
             internal bool Invoke(Logic.Model arg)
             {
-                                Logic.Event _arg = arg.cardEvent;
                 // Only the Complete event passes this filter. Every other event is dropped before
                 // the score is saved.
-                return Logic.Event.Complete.Equals(_arg, LanguagePrimitives.GenericEqualityComparer);
+                return Logic.Event.Complete.Equals(arg.cardEvent, LanguagePrimitives.GenericEqualityComparer);
             }
         }
         [Serializable]

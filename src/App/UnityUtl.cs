@@ -17,8 +17,7 @@ public static partial class UnityUtl{
             // The "%A %A" format takes the time of day and then the value, in that order, to match
             // the tuple type arguments.
             var format = ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<TimeSpan, FSharpFunc<T, string>>, Unit, string, string, Tuple<TimeSpan, T>>("%A %A"));
-            var now = DateTime.Now;
-            Debug.Log(FSharpFunc<TimeSpan, T>.InvokeFast(format, now.TimeOfDay, x));
+            Debug.Log(FSharpFunc<TimeSpan, T>.InvokeFast(format, DateTime.Now.TimeOfDay, x));
         
     }
 
@@ -27,7 +26,7 @@ public static partial class UnityUtl{
         public static GameObject CreateSpriteObject(String name, GameObject parent){
             var gameObj = new GameObject();
             gameObj.transform.parent = parent.transform;            
-            SpriteRenderer sr = gameObj.AddComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            gameObj.AddComponent(typeof(SpriteRenderer));
                        
             // setSprite runs after the SpriteRenderer is added, so the new object already has a
             // renderer for the sprite.

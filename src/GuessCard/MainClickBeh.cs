@@ -22,11 +22,9 @@ namespace GuessCard
 
             var col = this.gameObject.GetComponent<Collider2D>();
 
-            MainClickBeh c = this;
-
             // The action sent on click is chosen by mode: speed mode stops zooming, sound mode
             // moves on, and otherwise it zooms.
-            ReactUtl.bind(this.gameObject.OnMouseDownAsObservable(), this, c.clickAction(),
+            ReactUtl.bind(this.gameObject.OnMouseDownAsObservable(), this, this.clickAction(),
                 FSharpFunc<Logic.Action, Microsoft.FSharp.Core.Unit>.FromConverter(action => { Game.updateLogic(action); return null; }));
             
             //----------------------- 
