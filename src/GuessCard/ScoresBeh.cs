@@ -16,9 +16,9 @@ namespace GuessCard
             SoundManager.stopCard();
 
             var scores = Scores.getScores();
-            var victory = Utilities.List.contains<int>(Scores.lastScore).Invoke(scores) ?
+            var endSound = Utilities.List.contains<int>(Scores.lastScore).Invoke(scores) ?
                         SoundManager.victory : SoundManager.LossClip ;
-            SoundManager.play(victory);
+            SoundManager.play(endSound);
             var scoresObj = ListModule.Map<int, GameObject>(new App.UiCallbacks.CreateTopScoreItem(this), scores);
             // Stacks the top score rows vertically, 1.3 units apart.
             UnityUtl.stackV(scoresObj, 1.3f);
