@@ -175,9 +175,8 @@ public static class Logic {
 
     public sealed override int GetHashCode() { return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer); }
 
-    // er: the float rule of Equals(Action), where NaN equals NaN; Equals(object, comp) has
-    // NaN unequal to itself.
-    internal bool equalsCase(Logic.Action obj, bool er) {
+    // Equals(Action) has NaN equal to NaN; Equals(object, comp) has NaN unequal to itself.
+    internal bool equalsCase(Logic.Action obj, bool nanEqualsNaN) {
       if (this != null) {
         if (obj != null) {
           if (this._tag != obj._tag) {
@@ -185,7 +184,7 @@ public static class Logic {
           }
           switch (this._tag) {
             case Tags.ZoomValue:
-              return Logic.equalsFloat(((Action.ZoomValue)this).item, ((Action.ZoomValue)obj).item, er);
+              return Logic.equalsFloat(((Action.ZoomValue)this).item, ((Action.ZoomValue)obj).item, nanEqualsNaN);
             case Tags.Answer:
               return string.Equals(((Action.Answer)this).item, ((Action.Answer)obj).item);
             default:
@@ -354,8 +353,8 @@ public static class Logic {
     return (x < y) ? -1 : ((x > y) ? 1 : ((x == y) ? 0 : comp.Compare(x, y)));
   }
 
-  internal static bool equalsFloat(float x, float y, bool er) {
-    return x == y || (er && float.IsNaN(x) && float.IsNaN(y));
+  internal static bool equalsFloat(float x, float y, bool nanEqualsNaN) {
+    return x == y || (nanEqualsNaN && float.IsNaN(x) && float.IsNaN(y));
   }
 
   // One step of the structural hash: -1640531527 is the signed form of 0x9E3779B9.
